@@ -463,7 +463,7 @@ namespace MSProjectCore
 				// repeated in full, and the loop stops after the first pass without one.
 				for (int attempt = 0; attempt < 3; attempt++)
 				{
-					var tsvs = task.TimeScaleData(task.Start, task.Finish, PjTaskTimescaledData.pjTaskTimescaledWork, PjTimescaleUnit.pjTimescaleDays);
+					TimeScaleValues tsvs = task.TimeScaleData(task.Start, task.Finish, PjTaskTimescaledData.pjTaskTimescaledWork, PjTimescaleUnit.pjTimescaleDays);
 					var timeScaleValues = tsvs.Cast<TimeScaleValue>().Where(tsv => !string.IsNullOrEmpty(tsv.Value.ToString())).ToArray();
 					var hadCOMException = false;
 					for (int i = 0, l = timeScaleValues.Count(); i < l; i++)

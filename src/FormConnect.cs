@@ -11,7 +11,6 @@ using System.Web;
 using System.Windows.Forms;
 using MSProjectCore.Managers;
 using MSProjectCore.Models;
-using MSProjectCore.Parameters;
 
 namespace MSProjectCore
 {
