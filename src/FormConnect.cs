@@ -194,7 +194,15 @@ namespace MSProjectCore
             string functionalPart = $"{(uri.EndsWith("/") ? "" : "/")}pages/Login.aspx?ClientId=MSProjectPlugin&ReturnUrl=http://localhost:{port}";
 
             // Запускаем дефолтный браузер
-            Process.Start(uri + functionalPart);
+            try
+            {
+                Process.Start(uri + functionalPart);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // Mono on Linux never hands a URL on to xdg-open itself, so it is started directly.
+                Process.Start("xdg-open", "\"" + uri + functionalPart + "\"");
+            }
         }
 
         private async Task<LoginResult> OpenLoginPageAndGetTokenAsync(string port)
