@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using MSProjectCore.WebServer;
+using Xunit;
+
+namespace MSProjectCore.Tests
+{
+    /// <summary>
+    /// What UploadManager reads from a plan without the service: links, resources, assignments,
+    /// the checks, and the positional loaders with and without the project summary task.
+    /// </summary>
+    public class UploadManagerTests
+    {
+        [Fact]
+        public void LinksAreReadOnceWithTheServiceTypeAndTheLagInTicks()
+        {
+            var manager = new UploadManager(Session.Open("plan.xml"));
+
+            var link = Assert.Single(manager.GetProjectsDependencies());
+
+            Assert.Equal("2", link.Project1ID);
+            Assert.Equal("3", link.Project2ID);
+            Assert.Equal(3, link.DependencyType);
+            Assert.Equal(TimeSpan.FromMinutes(480).Ticks, link.Lag);
+        }
+
+        [Fact]
+        public void OnlyWorkResourcesAndOnlyBoundAssignmentsAreSent()
+        {
+            var manager = new UploadManager(Session.Open("plan.xml"));
+
+            Assert.Equal(new[] { "Иванов Иван", "Смирнов Олег" }, manager.GetAllResources().Select(r => r.Name));
+            var assignment = Assert.Single(manager.GetAllProjectsAssignments());
+            Assert.Equal(("10000000-0000-4000-8000-000000000001", "2", 100.0), (assignment.BasicPersonID, assignment.BasicProjectID, assignment.Units));
+        }
+
+        [Fact]
+        public void TheChecksListMaterialsAndConstrainedTasks()
+        {
+            new UploadManager(Session.Open("plan.xml")).CheckProjectApplication(out string[] materials, out string[] priority, out string[] constraints);
+
+            Assert.Equal(new[] { "В проекте \"Закупка стеллажей\" ресурс \"Стеллажи\" имеет тип \"Материал\" " }, materials);
+            Assert.Equal(new[] { "Проект перепланировки" }, constraints);
+        }
+
+        [Theory]
+        [InlineData(false, new[] { "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
+        [InlineData(true, new[] { "Склад", "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
+        public void PositionalLoadersFollowTheTaskOrderWithAndWithoutTheSummaryTask(bool summary, string[] names)
+        {
+            var app = Session.Open("plan.xml");
+            app.ActiveProject.DisplayProjectSummaryTask = summary;
+            var manager = new UploadManager(app);
+            var projects = manager.GetTasks().Select(t => new BasicProject { Name = t.Name }).ToArray();
+
+            manager.LoadProjectDates(projects);
+            manager.LoadObjectDirectoryFields(projects, new IBasicFieldAssociation[] { new BasicDirectoryFieldAssociation { FieldId = "code", MSProjectFieldId = 188743731 } });
+
+            Assert.Equal(names, projects.Select(p => p.Name));
+            var survey = projects.Single(p => p.Name == "Обследование");
+            Assert.Equal((new DateTime(2027, 1, 11, 8, 0, 0), new DateTime(2027, 1, 15, 17, 0, 0)), (survey.StartDate, survey.EndDate));
+            Assert.Equal("СКЛ-01.1", survey.ObjectDirectoryFieldsValues.Single().Value);
+        }
+    }
+}
