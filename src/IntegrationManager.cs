@@ -24,8 +24,9 @@ namespace MSProjectCore
             LogManager.WriteBegin("открываю 'new SendWizard()", "IntegrationManager.UploadProjects()");
             var send = new SendWizard(app);
             // ShowDialog blocks until the wizard closes, so the end log entry follows the wizard's
-            // whole run.
-            send.ShowDialog();
+            // whole run. A wizard that closed itself at once (nothing to send) is not shown.
+            if (!send.IsDisposed)
+                send.ShowDialog();
             LogManager.WriteEnd("закрываю 'new SendWizard()", "IntegrationManager.UploadProjects()");
         }
 

@@ -118,7 +118,8 @@ namespace MSProjectCore
                 allCosts = manager.LoadProjects();
                 allProjects = allCosts.Keys.ToArray();
 
-                // With nothing to send, the user is warned and the wizard closes.
+                // With nothing to send, the user is warned and the wizard closes, which disposes it
+                // since it was never shown.
                 if (allProjects.Length == 0)
                 {
                     MessageBox.Show("Нет проектов для выгрузки.",
@@ -126,6 +127,7 @@ namespace MSProjectCore
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                     Close();
+                    return;
                 }
 
                 LogManager.Write("UploadManager.GetProjectsDependencies()", "SendWizard.StartMaster()");
@@ -453,15 +455,15 @@ namespace MSProjectCore
             var projectsDictionary = projects.ToDictionary(p => p.UID);
             foreach(var project in projects)
             {
-                if(project.ParentID == null)
+                if(string.IsNullOrEmpty(project.ParentID))
                 {
                     if (!CheckTypeIsCanBeRoot(project.TypeCode))
                         allErrors += string.Format("Проект {0} не может быть корневым с таким типом\n", project.Name);
                 }
-                else if(project.ParentID.IndexOf('-') != -1 && projectsDictionary.TryGetValue(project.ParentID, out BasicProject parent))
+                else if(projectsDictionary.TryGetValue(project.ParentID, out BasicProject parent))
                 {
-                    // The parent check runs only when the ParentID contains '-' and the parent is
-                    // among the given projects.
+                    // The parent check runs only when the parent is among the given projects, that
+                    // is for a plan child; a root placed under a service project is not checked.
                     if (!CheckTypesCompatibility(project.TypeCode, parent.TypeCode))
                         allErrors += string.Format("Проект {0} не совместим по типу с родителем\n", project.Name);
                 }

@@ -87,7 +87,7 @@ namespace MSProjectCore.Tests
         /// The proxy the add-in holds, or null.
         /// </summary>
         public static MSProjectExchange Proxy =>
-            (MSProjectExchange)typeof(ServiceManager).GetField("service", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ServiceManager.Current);
+            (MSProjectExchange)typeof(ServiceManager).GetProperty("service", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ServiceManager.Current);
 
         /// <summary>
         /// Makes sure the add-in is signed in to the main stand-in.

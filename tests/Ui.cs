@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -132,7 +133,15 @@ namespace MSProjectCore.Tests
         /// </summary>
         public static Step Window(string formClass, Action<Form> act)
         {
-            return new Step { Name = formClass, Matches = f => f.GetType().Name == formClass, Act = act };
+            return Window(formClass, f => true, act);
+        }
+
+        /// <summary>
+        /// Waits for a window of the named form class that is ready, and acts in it.
+        /// </summary>
+        public static Step Window(string formClass, Func<Form, bool> ready, Action<Form> act)
+        {
+            return new Step { Name = formClass, Matches = f => f.GetType().Name == formClass && ready(f), Act = act };
         }
 
         /// <summary>
@@ -154,6 +163,22 @@ namespace MSProjectCore.Tests
             if (!b.Enabled)
                 throw new InvalidOperationException(button + " is disabled");
             b.PerformClick();
+        }
+
+        /// <summary>
+        /// Selects the row or item whose text is given, as a user's click does.
+        /// </summary>
+        public static void Select(Form form, string list, string text)
+        {
+            object control = form.GetType().GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            if (control is ListView view)
+                view.Items.Cast<ListViewItem>().Single(i => i.Text == text).Selected = true;
+            else
+            {
+                ListControl box = (ListControl)control;
+                IList items = box is ListBox l ? (IList)l.Items : ((ComboBox)box).Items;
+                box.SelectedIndex = items.Cast<object>().Select(box.GetItemText).ToList().IndexOf(text);
+            }
         }
 
         private static IEnumerable<Form> Visible()

@@ -69,8 +69,8 @@ namespace OfficeUtils
             if (fieldName.Contains("Text") || fieldName.Contains("Number") || fieldName.Contains("Flag") ||
                 fieldName.Contains("Date"))
             {
-                // "Text29" and "Text30" pass the pattern but are always excluded here.
-                if (nonFixedFieldPattern.IsMatch(fieldName) && fieldName != "Text29" && fieldName != "Text30")
+                // Text29 and Text30 pass the pattern but are always excluded here.
+                if (nonFixedFieldPattern.IsMatch(fieldName) && fieldName != "pjTaskText29" && fieldName != "pjTaskText30")
                 {
                     return true;
                 }

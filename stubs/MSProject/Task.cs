@@ -136,7 +136,7 @@ namespace Microsoft.Office.Interop.MSProject
         /// </summary>
         public dynamic Milestone
         {
-            get { return milestone || duration == 0; }
+            get { return milestone || (int)Duration == 0; }
             set { milestone = Convert.ToBoolean(value); }
         }
 
