@@ -86,9 +86,9 @@ namespace MSProjectCore
 							IgnoreDependeciesErrors = true;
 							if (dialogResult != DialogResult.Yes)
 							{
-								// Answering No deletes the first top-level task in the active
-								// project and stops creating links.
-								Rollback(app);
+								// Answering No deletes the tasks this download wrote and stops
+								// creating links.
+								Rollback(app, WrittenTasks.Values);
 								break;
 							}
 						}
@@ -104,26 +104,6 @@ namespace MSProjectCore
 			if (!WrittenTasks.ContainsKey(uid))
 				return null;
 			return WrittenTasks[uid];
-		}
-
-		/// <summary>
-		/// Deletes only the first task at outline level 1, which may not be one this download
-		/// created.
-		/// </summary>
-		private void Rollback(Application app)
-		{
-			foreach (Task item in
-				(Tasks)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks)
-			{
-				if (item != null)
-				{
-					if (item.OutlineLevel == 1)
-					{
-						item.Delete();
-						break;
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -497,9 +477,10 @@ namespace MSProjectCore
 							GC.WaitForPendingFinalizers();
 						}
 					}
-					// The timescale collection is released before any retry reads fresh data from
-					// a new call.
-					Marshal.FinalReleaseComObject(tsvs);
+					// A COM timescale collection is released before any retry reads fresh data
+					// from a new call.
+					if (Marshal.IsComObject(tsvs))
+						Marshal.FinalReleaseComObject(tsvs);
 					tsvs = null;
 					GC.Collect();
 					GC.WaitForPendingFinalizers();
