@@ -152,6 +152,24 @@ namespace MSProjectCore.Tests
             return new Step { Name = "message", Matches = IsMessageBox, Act = f => Answer(f, answer) };
         }
 
+        /// <summary>
+        /// Waits for an open or save dialog, types the file's path and presses the button.
+        /// </summary>
+        public static Step File(string path, string button)
+        {
+            return new Step
+            {
+                Name = "file dialog",
+                Matches = f => f.GetType().Name == "DialogForm",
+                Act = f =>
+                {
+                    if (path != null)
+                        f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                    f.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+                }
+            };
+        }
+
         public static T Get<T>(Form form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
