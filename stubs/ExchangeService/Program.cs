@@ -6,7 +6,6 @@
 // The seed defaults to the seed.json beside the binary.
 using System;
 using System.IO;
-using System.Text.Json;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
@@ -33,18 +32,7 @@ namespace ExchangeService
             seedPath = string.IsNullOrEmpty(seedPath)
                 ? Path.Combine(AppContext.BaseDirectory, "seed.json")
                 : Path.GetFullPath(seedPath);
-            ExchangeState state;
-            try
-            {
-                state = ExchangeState.Load(seedPath);
-            }
-            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is JsonException || ex is UnauthorizedAccessException)
-            {
-                Console.Error.WriteLine($"Cannot load seed {seedPath}: {ex.Message}");
-                Environment.Exit(1);
-                return;
-            }
-            Console.WriteLine($"Seed {seedPath}: {state.Summary}");
+            ExchangeState state = ExchangeState.Load(seedPath);
 
             builder.Services.AddSingleton(state);
             builder.Services.AddHttpContextAccessor();
@@ -53,8 +41,7 @@ namespace ExchangeService
 
             WebApplication app = builder.Build();
 
-            // HEAD too, so that "curl -I" shows where the page sends the browser.
-            app.MapMethods(LoginPath, new[] { HttpMethods.Get, HttpMethods.Head }, (HttpContext context) => SignIn(context, state, knownClientId));
+            app.MapGet(LoginPath, (HttpContext context) => SignIn(context, state, knownClientId));
 
             // WebApplication is also an endpoint builder; the middleware form is the one meant.
             ((IApplicationBuilder)app).UseSoapEndpoint<IMSProjectExchange>(options =>
