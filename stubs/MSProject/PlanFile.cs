@@ -56,7 +56,7 @@ namespace Microsoft.Office.Interop.MSProject
                 if (Enum.IsDefined(typeof(PjField), number(a, "FieldID")))
                     columns.Add(new TableField((PjField)number(a, "FieldID"), text(a, "Alias")));
             }
-            project.Tables.Add(new Table("Entry", columns));
+            project.Tables.Add(new Table(columns));
 
             Dictionary<int, Task> tasks = new Dictionary<int, Task>();
             foreach (XElement t in root.Elements(ns + "Tasks").Elements(ns + "Task"))

@@ -102,13 +102,10 @@ namespace Microsoft.Office.Interop.MSProject
     /// </summary>
     public class Table
     {
-        internal Table(string name, IEnumerable<TableField> fields)
+        internal Table(IEnumerable<TableField> fields)
         {
-            Name = name;
             TableFields = new TableFields(fields.ToList());
         }
-
-        public string Name { get; }
 
         public TableFields TableFields { get; }
     }

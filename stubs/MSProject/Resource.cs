@@ -45,8 +45,6 @@ namespace Microsoft.Office.Interop.MSProject
             this.project = project;
         }
 
-        public int Count => project.ResourceList.Count;
-
         /// <summary>
         /// Adds a work resource at the end; names with '[', ']' or ',' are refused as in MS Project.
         /// </summary>

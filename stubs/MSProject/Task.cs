@@ -104,8 +104,6 @@ namespace Microsoft.Office.Interop.MSProject
             }
         }
 
-        internal bool IsSummary => Subtree.Any();
-
         public dynamic Start
         {
             get { return this == project.ProjectSummaryTask ? SummaryStart() : start; }
@@ -206,17 +204,6 @@ namespace Microsoft.Office.Interop.MSProject
 
         public string GetField(PjField FieldID)
         {
-            switch (FieldID)
-            {
-                case PjField.pjTaskName:
-                    return Name;
-                case PjField.pjTaskStart:
-                    return ((DateTime)Start).ToString("g", CultureInfo.CurrentCulture);
-                case PjField.pjTaskFinish:
-                    return ((DateTime)Finish).ToString("g", CultureInfo.CurrentCulture);
-                case PjField.pjTaskDuration:
-                    return ((int)Duration / 480.0).ToString(CultureInfo.CurrentCulture) + " d";
-            }
             if (fields.TryGetValue(FieldID, out string value))
                 return value;
             string name = FieldID.ToString();
@@ -231,15 +218,7 @@ namespace Microsoft.Office.Interop.MSProject
         {
             string name = FieldID.ToString();
             Value = Value ?? string.Empty;
-            if (FieldID == PjField.pjTaskName)
-                Name = Value;
-            else if (FieldID == PjField.pjTaskStart)
-                Start = Value;
-            else if (FieldID == PjField.pjTaskFinish)
-                Finish = Value;
-            else if (FieldID == PjField.pjTaskDuration)
-                Duration = double.Parse(Value, CultureInfo.CurrentCulture);
-            else if (name.StartsWith("pjTaskNumber"))
+            if (name.StartsWith("pjTaskNumber"))
             {
                 if (!double.TryParse(Value, NumberStyles.Float, CultureInfo.CurrentCulture, out double number)
                     && !double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
@@ -297,8 +276,6 @@ namespace Microsoft.Office.Interop.MSProject
         {
             work[day] = Convert.ToDouble(minutes);
         }
-
-        internal IEnumerable<KeyValuePair<DateTime, double>> WorkSet => work.OrderBy(w => w.Key);
 
         /// <summary>
         /// Deletes the task; a summary task goes with its subtasks.
@@ -361,8 +338,6 @@ namespace Microsoft.Office.Interop.MSProject
         private List<Task> Items => parent == null
             ? project.TaskList.ToList()
             : parent.Subtree.Where(t => t.Level == parent.Level + 1).ToList();
-
-        public int Count => Items.Count;
 
         public Task this[object Index] => Items[Convert.ToInt32(Index) - 1];
 
@@ -519,8 +494,6 @@ namespace Microsoft.Office.Interop.MSProject
         }
 
         public dynamic StartDate => day;
-
-        public dynamic EndDate => day.AddDays(1);
 
         /// <summary>
         /// Work in minutes, or "" for a day without work.
