@@ -127,21 +127,8 @@ namespace MSProjectCore.Tests
         private static void SetType(Form wizard, string project, string type)
         {
             TreeView tree = Ui.Get<TreeView>(wizard, "twProjects");
-            tree.SelectedNode = FindByText(tree.Nodes, project);
+            tree.SelectedNode = tree.Nodes.FlattenTree().First(n => n.Text == project);
             Ui.Select(wizard, "cbProjectsTypes", type);
-        }
-
-        private static TreeNode FindByText(TreeNodeCollection nodes, string text)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                if (node.Text == text)
-                    return node;
-                TreeNode found = FindByText(node.Nodes, text);
-                if (found != null)
-                    return found;
-            }
-            return null;
         }
     }
 }
