@@ -110,6 +110,9 @@ namespace Microsoft.Office.Interop.MSProject
             set { SetSchedule(ToDate(value), duration); }
         }
 
+        /// <summary>
+        /// As in MS Project, an entered finish puts a Finish No Earlier Than constraint on that date.
+        /// </summary>
         public dynamic Finish
         {
             get { return this == project.ProjectSummaryTask ? SummaryFinish() : finish; }
@@ -120,13 +123,24 @@ namespace Microsoft.Office.Interop.MSProject
                     start = date;
                 finish = date;
                 duration = WorkTime.MinutesBetween(start, finish);
+                SetConstraint((int)PjConstraintType.pjFNET, date);
             }
         }
 
+        /// <summary>
+        /// Moves the finish, or under a Finish No Earlier Than constraint the start.
+        /// </summary>
         public dynamic Duration
         {
             get { return this == project.ProjectSummaryTask ? WorkTime.MinutesBetween(SummaryStart(), SummaryFinish()) : duration; }
-            set { SetSchedule(start, (int)Math.Round(Convert.ToDouble(value))); }
+            set
+            {
+                int minutes = (int)Math.Round(Convert.ToDouble(value));
+                if (constraintType == (int)PjConstraintType.pjFNET)
+                    SetSchedule(WorkTime.SubtractMinutes(finish, minutes), minutes);
+                else
+                    SetSchedule(start, minutes);
+            }
         }
 
         /// <summary>
@@ -251,7 +265,7 @@ namespace Microsoft.Office.Interop.MSProject
 
         /// <summary>
         /// One value a day from StartDate to EndDate: the work set for that day, else 480 minutes
-        /// times the task's assignment units on a working day inside the task, else "".
+        /// times the units of the task's work resources on a working day inside the task, else "".
         /// </summary>
         public TimeScaleValues TimeScaleData(object StartDate, object EndDate, PjTaskTimescaledData Type = PjTaskTimescaledData.pjTaskTimescaledWork,
             PjTimescaleUnit TimeScaleUnit = PjTimescaleUnit.pjTimescaleDays, int Count = 1)
@@ -266,7 +280,7 @@ namespace Microsoft.Office.Interop.MSProject
         {
             if (work.TryGetValue(day, out double minutes))
                 return minutes;
-            double units = project.AssignmentList.Where(a => a.Task == this).Sum(a => (double)a.Units);
+            double units = project.AssignmentList.Where(a => a.Task == this && a.Resource.Type == PjResourceTypes.pjResourceTypeWork).Sum(a => (double)a.Units);
             if (units > 0 && WorkTime.IsWorkingDay(day) && day >= start.Date && day <= finish.Date)
                 return 480 * units;
             return string.Empty;
@@ -541,6 +555,33 @@ namespace Microsoft.Office.Interop.MSProject
                     }
                 }
                 time = time.Date.AddDays(1);
+            }
+        }
+
+        public static DateTime SubtractMinutes(DateTime finish, int minutes)
+        {
+            if (minutes <= 0)
+                return finish;
+            DateTime time = finish;
+            while (true)
+            {
+                if (IsWorkingDay(time))
+                {
+                    foreach (int[] shift in Shifts.Reverse())
+                    {
+                        DateTime from = time.Date.AddMinutes(shift[0]);
+                        DateTime to = time.Date.AddMinutes(shift[1]);
+                        if (time <= from)
+                            continue;
+                        DateTime end = time > to ? to : time;
+                        int available = (int)(end - from).TotalMinutes;
+                        if (minutes <= available)
+                            return end.AddMinutes(-minutes);
+                        minutes -= available;
+                        time = from;
+                    }
+                }
+                time = time.Date.AddTicks(-1);
             }
         }
 
