@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Office.Interop.MSProject;
 using MSProjectCore;
 using MSProjectCore.Managers;
+using OfficeUtils;
 using Forms = System.Windows.Forms;
 
 namespace Host
@@ -50,7 +51,7 @@ namespace Host
             }
 
             if (app.ActiveProject != null)
-                Print(app.ActiveProject);
+                Print(app, app.ActiveProject);
 
             // MS Project keeps running after a command, so a window the add-in left open (the log)
             // stays until the user closes it.
@@ -60,7 +61,7 @@ namespace Host
             return 0;
         }
 
-        private static void Print(Project project)
+        private static void Print(Application app, Project project)
         {
             Console.WriteLine("Задачи:");
             foreach (Task task in project.Tasks)
@@ -68,6 +69,10 @@ namespace Host
                 Console.WriteLine("{0,3} {1} {2}{3} | {4:g} - {5:g} | ограничение {6} {7} | Text30 {8}",
                     task.ID, task.OutlineLevel, new string(' ', 2 * (task.OutlineLevel - 1)), task.Name,
                     task.Start, task.Finish, (PjConstraintType)task.ConstraintType, task.ConstraintDate, task.Text30);
+                string columns = string.Join(", ", app.GetAvailableFields().Where(f => task.GetField(f.Field) != string.Empty)
+                    .Select(f => app.GetFieldTitle(f) + ": " + task.GetField(f.Field)));
+                if (columns != string.Empty)
+                    Console.WriteLine("      {0}", columns);
                 foreach (TaskDependency link in task.TaskDependencies.Cast<TaskDependency>().Where(l => l.To.UniqueID == task.UniqueID))
                     Console.WriteLine("      связь от {0} ({1}, задержка {2} мин)", link.From.ID, link.Type, link.Lag);
                 foreach (Assignment assignment in task.Assignments)
