@@ -48,16 +48,18 @@ namespace MSProjectCore.Tests
         }
 
         [Fact]
-        public void WithResourcesTheAssignmentsAndDailyWorkAreWrittenAndTheRestFollows()
+        public void WithResourcesTheAssignmentsDailyWorkAndApprovedMilestonesAreWritten()
         {
             var app = Prepare("empty.xml");
 
-            Ui.Run(() => new IntegrationManager().DownloadProjects(app), Choose("Модернизация цеха №2", "Монтаж", true, null, null));
+            Ui.Run(() => new IntegrationManager().DownloadProjects(app), Choose(null, "Модернизация цеха №2", true, null, null));
 
             Assert.Empty(Ui.Messages);
             var tasks = Tasks(app);
-            Assert.Equal(new[] { "Монтаж оборудования", "Поставка оборудования", "Пусконаладка" }, tasks.Select(t => t.Name));
-            Task supply = tasks[1], tuning = tasks[2];
+            Assert.Equal(new[] { "Модернизация цеха №2", "Утвержденный Cтарт", "Утвержденный Финиш", "Проектирование", "Техническое задание", "Рабочая документация",
+                "Согласование проекта", "Монтаж оборудования", "Поставка оборудования", "Пусконаладка" }, tasks.Select(t => t.Name));
+            Task finishMarker = tasks[2], supply = tasks[8], tuning = tasks[9];
+            Assert.Equal((new DateTime(2026, 6, 30, 17, 0, 0), new DateTime(2026, 6, 30, 17, 0, 0)), ((DateTime)finishMarker.Start, (DateTime)finishMarker.Finish));
             Assert.Equal("20000000-0000-4000-8000-000000000007", supply.Text30);
             Assert.Equal(new[] { "Сидоров Павел 1" }, Assignments(supply));
             Assert.Equal(new[] { "Кузнецова Мария 1", "Сидоров Павел 0,5" }, Assignments(tuning).Select(a => a.Replace('.', ',')));

@@ -9,7 +9,8 @@ namespace MSProjectCore.Tests
 {
     public class UploadTests
     {
-        private const string Workshop = "20000000-0000-4000-8000-000000000001";
+        // The plan goes under a project that no download test loads, so the order of tests does not matter.
+        private const string Portfolio = "20000000-0000-4000-8000-000000000012";
 
         [Fact]
         public void TheWizardSendsThePlanAndTheServiceStoresIt()
@@ -28,12 +29,10 @@ namespace MSProjectCore.Tests
                 }),
                 Ui.Window("ProjectsTree", t => Ui.Get<Button>(t, "btnSelectParent").Enabled, t =>
                 {
-                    Ui.Get<TextBox>(t, "txtFindName").Text = "Модернизация цеха №2";
+                    Ui.Get<TextBox>(t, "txtFindName").Text = "Портфель проектов 2026";
                     Ui.Click(t, "btnFindProject");
-                    Ui.Get<TreeView>(t, "twAllProjects").SelectedNode.Expand();
+                    Ui.Click(t, "btnSelectParent");
                 }),
-                Ui.Window("ProjectsTree", t => Ui.Get<TreeView>(t, "twAllProjects").SelectedNode.LastNode.Text == "Монтаж оборудования",
-                    t => Ui.Click(t, "btnSelectParent")),
                 Ui.Window("SendWizard", w =>
                 {
                     Ui.Click(w, "btnNext");
@@ -61,7 +60,7 @@ namespace MSProjectCore.Tests
                 }));
 
             Assert.Equal("Передача проектов завершена успешно! ", results[0]);
-            string root = proxy.GetProjectsNew(Workshop).Single(p => p.Name == "Реконструкция склада").UID;
+            string root = proxy.GetProjectsNew(Portfolio).Single(p => p.Name == "Реконструкция склада").UID;
             Assert.Contains(proxy.GetProjectsNew(null), p => p.Name == "Закупка стеллажей");
             var projects = proxy.GetProjects(root,
                 SettingsManager.Instance.GetFieldsAssociations().ToArray(), SettingsManager.Instance.GetDirectoryFieldsAssociations().ToArray());
