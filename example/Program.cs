@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Interop.MSProject;
 using MSProjectCore;
@@ -51,7 +52,7 @@ namespace Host
             }
 
             if (app.ActiveProject != null)
-                Print(app, app.ActiveProject);
+                Print(app);
 
             // MS Project keeps running after a command, so a window the add-in left open (the log)
             // stays until the user closes it.
@@ -61,15 +62,17 @@ namespace Host
             return 0;
         }
 
-        private static void Print(Application app, Project project)
+        private static void Print(Application app)
         {
+            Project project = app.ActiveProject;
+            List<TableField> customColumns = app.GetAvailableFields();
             Console.WriteLine("Задачи:");
             foreach (Task task in project.Tasks)
             {
                 Console.WriteLine("{0,3} {1} {2}{3} | {4:g} - {5:g} | ограничение {6} {7} | Text30 {8}",
                     task.ID, task.OutlineLevel, new string(' ', 2 * (task.OutlineLevel - 1)), task.Name,
                     task.Start, task.Finish, (PjConstraintType)task.ConstraintType, task.ConstraintDate, task.Text30);
-                string columns = string.Join(", ", app.GetAvailableFields().Where(f => task.GetField(f.Field) != string.Empty)
+                string columns = string.Join(", ", customColumns.Where(f => task.GetField(f.Field) != string.Empty)
                     .Select(f => app.GetFieldTitle(f) + ": " + task.GetField(f.Field)));
                 if (columns != string.Empty)
                     Console.WriteLine("      {0}", columns);
