@@ -53,14 +53,14 @@ namespace MSProjectCore
         private const string protocolTls11String = "TLS 1.1";
         private const string protocolTls10String = "TLS 1.0";
 
-        // "Авто" включает в себя суммник протоколов ssl3 | tls11 | tls12.
+        // "Авто" включает в себя суммник протоколов tls11 | tls12.
         const string defaultProtocolString = protocolAutoString;
-        private const SecurityProtocolType autoProtocolTypes = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+        private const SecurityProtocolType autoProtocolTypes = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
         /// <summary>Словарь используемых протоколов.</summary>
         Dictionary<string, SecurityProtocolType> protocolValues = new Dictionary<string, SecurityProtocolType>()
         {
-            { protocolAutoString, SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 },
+            { protocolAutoString, SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 },
             { protocolDefaultString, SecurityProtocolType.SystemDefault },
             { protocolTls12String, SecurityProtocolType.Tls12 },
             { protocolSsl30String, SecurityProtocolType.Ssl3 },
@@ -268,6 +268,10 @@ namespace MSProjectCore
                 }
 
                 listener.Stop();
+
+                // Без GET ожидание заканчивается только отменой или по истечении времени
+                if (result == null)
+                    throw new TaskCanceledException();
 
                 return result;
             }
