@@ -42,18 +42,18 @@ namespace MSProjectCore.Managers
 
 
         /// <summary>
-        /// Joins the first three parts as digit strings with no padding and compares the results as
-        /// integers, so "4.00.5583" becomes 4005583. Fewer than three parts or a non-numeric part
-        /// throws, and the caller then shows the warning without a version.
+        /// Compares the first three parts as numbers, one part after another, so "5.0.1" is newer
+        /// than "4.00.5583". Fewer than three parts or a non-numeric part throws, and the caller
+        /// then shows the warning without a version.
         /// </summary>
         private static bool IsSystemVersionLess(string systemVersion)
         {
             var currentVersionParts = RequiredSystemVersion.Split('.');
             var systemVersionParts = systemVersion.Split('.');
 
-            var systemVersionNum = Convert.ToInt32(systemVersionParts[0] + systemVersionParts[1] + systemVersionParts[2]);
+            var systemVersionNum = new Version(Convert.ToInt32(systemVersionParts[0]), Convert.ToInt32(systemVersionParts[1]), Convert.ToInt32(systemVersionParts[2]));
 
-            var currentVersionNum = Convert.ToInt32(currentVersionParts[0] + currentVersionParts[1] + currentVersionParts[2]);
+            var currentVersionNum = new Version(Convert.ToInt32(currentVersionParts[0]), Convert.ToInt32(currentVersionParts[1]), Convert.ToInt32(currentVersionParts[2]));
 
             if (systemVersionNum < currentVersionNum)
             {
