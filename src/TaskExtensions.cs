@@ -19,17 +19,18 @@ namespace MSProjectCore
 
             var tcs = new TaskCompletionSource<T>();
             // Whichever comes first, the cancel or the original completion, wins through TrySet.
-            token.Register(() => tcs.TrySetCanceled(token));
+            var registration = token.Register(() => tcs.TrySetCanceled(token));
 
             task.ContinueWith(t =>
             {
+                registration.Dispose();
                 if (task.IsCanceled)
                 {
                     tcs.TrySetCanceled();
                 }
                 else if (task.IsFaulted)
                 {
-                    tcs.TrySetException(t.Exception);
+                    tcs.TrySetException(t.Exception.InnerExceptions);
                 }
                 else
                 {
