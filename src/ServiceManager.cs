@@ -63,7 +63,9 @@ namespace MSProjectCore
                 Url = url
             };
             service.Url += string.Format("{0}components/services/MSProjectexchange.asmx", service.Url.EndsWith("/") ? "" : "/");
-            service.CheckService();
+            // A proxy whose check failed is not kept, so the connect loop asks again.
+            if (!service.CheckService())
+                service = null;
         }
         /// <summary>
         /// Returns a proxy that has just passed a check. A failed check or an exception clears the
