@@ -171,6 +171,9 @@ namespace MSProjectCore.Managers
 
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = JsonFileFilter;
+            // SettingsPath is relative, so the working directory is put back after the dialog
+            // closes.
+            saveFileDialog.RestoreDirectory = true;
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
                 File.WriteAllText(saveFileDialog.FileName, JsonConvert.SerializeObject(Settings));
