@@ -27,6 +27,7 @@ namespace MSProjectCore
             // whole run. A wizard that closed itself at once (nothing to send) is not shown.
             if (!send.IsDisposed)
                 send.ShowDialog();
+            send.Dispose();
             LogManager.WriteEnd("закрываю 'new SendWizard()", "IntegrationManager.UploadProjects()");
         }
 
@@ -43,6 +44,7 @@ namespace MSProjectCore
             LogManager.WriteBegin("открываю 'new GetWizard()'", "IntegrationManager.DownloadProjects()");
             var download = new GetWizard(app);
             download.ShowDialog();
+            download.Dispose();
             LogManager.WriteEnd("закрыл 'new GetWizard()'", "IntegrationManager.DownloadProjects()");
         }
 
