@@ -107,14 +107,15 @@ namespace MSProjectCore
 		}
 
 		/// <summary>
-		/// Deletes the first top-level task that was written in this download, together with its
+		/// Deletes every top-level task that was written in this download, together with its
 		/// outline children.
 		/// </summary>
 		private void Rollback(Application app, IEnumerable<Task> writtenTasks)
 		{
 			var p = new TaskEqualityComparer();
+			// A copy is walked from the end, so deleting a tree touches no task still to be visited.
 			foreach (Task item in
-				(Tasks)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks)
+				((Tasks)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks).Cast<Task>().Reverse().ToList())
 			{
 				if (item != null)
 				{
@@ -123,7 +124,6 @@ namespace MSProjectCore
 					if (item.OutlineLevel == 1 && writtenTasks.Contains(item, p))
 					{
 						item.Delete();
-						break;
 					}
 				}
 			}
@@ -463,9 +463,7 @@ namespace MSProjectCore
 						}
 						catch (COMException)
 						{
-							// The index steps back so the same day is retried; a day that keeps
-							// failing keeps this pass on that day.
-							i--;
+							// The pass goes on with the next day, and the whole pass is repeated.
 							hadCOMException = true;
 							continue;
 						}
