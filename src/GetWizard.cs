@@ -158,6 +158,13 @@ namespace MSProjectCore
         /// </summary>
         private void service_GetProjectsNewCompleted(object sender, GetProjectsNewCompletedEventArgs e)
         {
+            // A failed request is reported, and the tree stays as it was.
+            if (e.Error != null)
+            {
+                lbStatus.Text = string.Empty;
+                MessageBox.Show(e.Error.Message, $"{IntegrationManager.Version} Ошибка загрузки");
+                return;
+            }
             // An empty tree marks the first response, the full project list; any later response is
             // a subtree requested from tvProjectsTree_BeforeExpand.
             if (tvProjectsTree.Nodes.Count == 0)
@@ -193,7 +200,8 @@ namespace MSProjectCore
         /// </summary>
         private void FillProjectsTree()
         {
-            foreach (var b in allProjects)
+            // Projects whose parent is in the list are placed under it by CreateNode.
+            foreach (var b in allProjects.Where(b => !allProjects.Any(p => p != null && p.UID == b.ParentID)))
                 CreateNode(null, b);
             lbStatus.Text = string.Empty;
             tvProjectsTree.EndUpdate();
@@ -355,12 +363,13 @@ namespace MSProjectCore
 
         lblWaitProjectsRequisites.Visible = false;
 
-        // The requisite list is enabled and its first item selected only when there is at least
-        // one plan column to bind.
+        // The requisite list is enabled only when there is at least one plan column to bind, and
+        // its first item is selected when it has one.
         if (lvProjectsRequisitesAssociations.Items.Count != 0)
         {
             lbProjectsRequisites.Enabled = true; 
-            lbProjectsRequisites.SelectedIndex = 0;
+            if (lbProjectsRequisites.Items.Count != 0)
+                lbProjectsRequisites.SelectedIndex = 0;
         }
 
         ValidateRequisitesAssociations();
@@ -549,6 +558,8 @@ namespace MSProjectCore
             lbProjectsRequisites.Items.AddRange(projectsRequisites.ToArray());
             lbProjectsRequisites.DisplayMember = "Name";
             lbProjectsRequisites.EndUpdate();
+            // The refilled list has no requisite chosen, so there is nothing to attach.
+            btnAttachProjectRequisite.Enabled = false;
         }
     }
 
@@ -587,7 +598,8 @@ namespace MSProjectCore
         if (lvDirectoriesRequisitesAssociations.Items.Count != 0)
         {
             lbDirectoriesRequisites.Enabled = true; 
-            lbDirectoriesRequisites.SelectedIndex = 0;
+            if (lbDirectoriesRequisites.Items.Count != 0)
+                lbDirectoriesRequisites.SelectedIndex = 0;
         }
         ValidateDirectoriesRequisitesAssociations();
         ValidateDirectoriesRequisitesPage();
@@ -740,6 +752,8 @@ namespace MSProjectCore
             lbDirectoriesRequisites.Items.AddRange(directoriesRequisites.ToArray());
             lbDirectoriesRequisites.DisplayMember = "Name";
             lbDirectoriesRequisites.EndUpdate();
+            // The refilled list has no field chosen, so there is nothing to attach.
+            btnAttachDirectoryRequisite.Enabled = false;
         }
     }
 
