@@ -44,7 +44,8 @@ namespace MSProjectCore
             // A user whose resource already exists is updated, not added again.
             foreach (var user in ms.GetUsers())
             {
-                name = string.Format("{0} {1}", user.LastName, user.FirstName);
+                // Tabs are stripped once, so the name looked up is the name added.
+                name = string.Format("{0} {1}", user.LastName, user.FirstName).Replace("\t", string.Empty);
 
                 employee = FindInMSPResources(app, name);
 
@@ -52,9 +53,7 @@ namespace MSProjectCore
                 {
                     try
                     {
-                        // Tabs are stripped from the name used to add the resource but not from
-                        // the name used to look it up.
-                        employee = app.ActiveProject.Resources.Add(name.Replace("\t", string.Empty), optional);
+                        employee = app.ActiveProject.Resources.Add(name, optional);
                     }
                     catch (Exception)
                     {
