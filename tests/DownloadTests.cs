@@ -87,6 +87,30 @@ namespace MSProjectCore.Tests
             Assert.Equal(PlanTasks, Tasks(app).Select(t => t.Name));
         }
 
+        [Fact]
+        public void AFilterOrAReferenceBookThatLeavesNoFieldChosenDisablesAttachAndAnEmptyListCanBeRevisited()
+        {
+            var app = Prepare("plan.xml");
+            var attach = new List<bool>();
+
+            Ui.Run(() => new IntegrationManager().DownloadProjects(app),
+                Ui.Window("GetWizard", w => Ui.Get<Button>(w, "btnNext").Enabled, w =>
+                {
+                    Ui.Click(w, "btnNext");
+                    attach.Add(Refilter(w, "chkLoadProjectsRequisites", "lvProjectsRequisitesAssociations", "lbProjectsRequisites", "cbProjectsRequisitesTypes", "Финансы", "Риски", "btnAttachProjectRequisite"));
+                    Ui.Click(w, "btnNext");
+                    Ui.Click(w, "btnPrev");
+                    Ui.Click(w, "btnNext");
+                    attach.Add(Refilter(w, "chkLoadDirectoriesRequisites", "lvDirectoriesRequisitesAssociations", "lbDirectoriesRequisites", "cbDirectories", "Договоры", "Площадки", "btnAttachDirectoryRequisite"));
+                    Ui.Click(w, "btnPrev");
+                    Ui.Click(w, "btnNext");
+                    Ui.Click(w, "btnCancel");
+                }));
+
+            Assert.Equal(new[] { false, false }, attach);
+            Assert.Empty(Ui.Messages);
+        }
+
         [Theory]
         [InlineData("Да", new[] { "Внедрение ERP", "Анализ бизнес-процессов", "Настройка системы" })]
         [InlineData("Нет", new string[0])]
@@ -178,6 +202,21 @@ namespace MSProjectCore.Tests
                     Ui.Click(w, "btnGet");
                 }),
             };
+        }
+
+        /// <summary>
+        /// Chooses the column "Код" and the first field, switches the filter to another list and
+        /// tells whether Attach is still enabled, then switches it to a list with no fields.
+        /// </summary>
+        private static bool Refilter(Form wizard, string check, string columns, string fields, string filter, string other, string empty, string attach)
+        {
+            Ui.Get<CheckBox>(wizard, check).Checked = true;
+            Ui.Select(wizard, columns, "Код");
+            Ui.Get<ListBox>(wizard, fields).SelectedIndex = 0;
+            Ui.Select(wizard, filter, other);
+            bool enabled = Ui.Get<Button>(wizard, attach).Enabled;
+            Ui.Select(wizard, filter, empty);
+            return enabled;
         }
 
         private static void Map(Form wizard, string check, string columns, string column, string fields, string field, string attach)
