@@ -571,10 +571,14 @@ namespace MSProjectCore
 
             string sendingResult = service.SendProjects(allProjects, allProjectDependencies, allProjectAssignments, allCostsList, chkUseDates.Checked, chkLoadProjectsRequisites.Checked, chkLoadDirectoriesRequisites.Checked);
 
-            // A non-empty result is an error text. Closing the wizard follows the user's OK.
+            // A non-empty result is an error text. Closing the wizard follows the user's OK, and
+            // nothing is polled.
             if (sendingResult != string.Empty)
+            {
                 if (MessageBox.Show(sendingResult, string.Format("{0} Ошибка выгрузки проектов", IntegrationManager.Version), MessageBoxButtons.OK) == DialogResult.OK)
                     this.Close();
+                return;
+            }
 
             // The service is polled every 2000 ms on the UI thread; ProcessProgress does the work.
             operationTimer.Tick += new EventHandler(operationTimer_Tick);
@@ -602,6 +606,8 @@ namespace MSProjectCore
                 var service = ServiceManager.Current.Service;
                 if (service == null)
                 {
+                    // The next tick polls again.
+                    busy = false;
                     return;
                 }
 
