@@ -58,8 +58,8 @@ namespace MSProjectCore
             Text = $"{IntegrationManager.Version} {Text}";
             CurrentID = currentID;
 
-            // The tree stays inside BeginUpdate until FillProjectsTree calls EndUpdate on the
-            // first response, and the select button stays disabled until then.
+            // The tree stays inside BeginUpdate until the first response ends it (FillProjectsTree,
+            // or a failed request), and the select button stays disabled until FillProjectsTree.
             LoadProjectsTree();
         }
 
@@ -101,6 +101,19 @@ namespace MSProjectCore
         /// </summary>
         private void service_GetProjectsNewCompleted(object sender, GetProjectsNewCompletedEventArgs e)
         {
+            // A failed request is reported; a failed first load still ends the tree's update, so
+            // the form can be used.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, $"{IntegrationManager.Version} Ошибка загрузки");
+                if (twAllProjects.Nodes.Count == 0)
+                {
+                    lblProgressInfo.Text = string.Empty;
+                    twAllProjects.EndUpdate();
+                }
+                return;
+            }
+
             // если не было проектов, то это первичная загрузка
             if (twAllProjects.Nodes.Count == 0)
             {
@@ -146,7 +159,8 @@ namespace MSProjectCore
         /// </summary>
         private void FillProjectsTree()
         {
-            foreach (var bProject in allProjects)
+            // Projects whose parent is in the list are placed under it by CreateNode.
+            foreach (var bProject in allProjects.Where(b => !allProjects.Any(p => p != null && p.UID == b.ParentID)))
             {
                 CreateNode(null, bProject);
             }
