@@ -28,7 +28,7 @@ namespace MSProjectCore
             if (app.ActiveProject.DisplayProjectSummaryTask)
                 tasks.Add(app.ActiveProject.ProjectSummaryTask);
             tasks.AddRange(app.ActiveProject.Tasks.Cast<Task>());
-            // Index-based loaders below assume this same order: the summary task first, then the
+            // Index-based loaders below read this same list: the summary task first, then the
             // tasks in plan order.
             return tasks.Where(t => t != null && !string.IsNullOrEmpty(t.Name)).ToList();
         }
@@ -72,14 +72,12 @@ namespace MSProjectCore
                         }
                         catch
                         {
-                            // On a COM read failure, releases the values, reacquires them and
-                            // retries the same index. A cell that fails every time keeps this loop
-                            // going indefinitely.
+                            // On a COM read failure, releases the values, reacquires them and goes
+                            // on with the next cell; the next pass reads the failed one again.
                             Marshal.FinalReleaseComObject(workTimeArray);
                             GC.Collect();
                             GC.WaitForPendingFinalizers();
                             workTimeArray = task.TimeScaleData(task.Start, task.Finish, PjTaskTimescaledData.pjTaskTimescaledWork, PjTimescaleUnit.pjTimescaleDays);
-                            --i;
                         }
                     }
                 }
@@ -211,26 +209,17 @@ namespace MSProjectCore
         }
 
         /// <summary>
-        /// Positional: allProjects[i] must line up with GetTasks order. With the summary shown,
-        /// index 0 is the summary and Tasks[i] is used because Tasks is 1-based. Blank rows that
-        /// GetTasks skipped would break this alignment.
+        /// Positional: allProjects[i] must line up with GetTasks order, which is taken here, so the
+        /// summary task and skipped blank rows keep the alignment.
         /// </summary>
         public void LoadProjectDates(BasicProject[] allProjects)
         {
+            List<Task> tasks = GetTasks();
             for (int i = 0; i < allProjects.Length; i++)
             {
                 BasicProject project = allProjects[i];
 
-                Task task;
-                if (app.ActiveProject.DisplayProjectSummaryTask)
-                {
-                    if (i == 0)
-                        task = app.ActiveProject.ProjectSummaryTask;
-                    else
-                        task = app.ActiveProject.Tasks[i];
-                }
-                else
-                    task = app.ActiveProject.Tasks[i + 1];
+                Task task = tasks[i];
 
                 if (task.Start is DateTime)
                     project.StartDate = task.Start;
@@ -242,20 +231,12 @@ namespace MSProjectCore
 
         public void LoadDirectoryFields(BasicProject[] allProjects, BasicDirectoryFieldAssociation[] fieldsAssociations)
         {
+            List<Task> tasks = GetTasks();
             for (int i = 0; i < allProjects.Length; i++)
             {
                 BasicProject project = allProjects[i];
 
-                Task task;
-                if (app.ActiveProject.DisplayProjectSummaryTask)
-                {
-                    if (i == 0)
-                        task = app.ActiveProject.ProjectSummaryTask;
-                    else
-                        task = app.ActiveProject.Tasks[i];
-                }
-                else
-                    task = app.ActiveProject.Tasks[i + 1];
+                Task task = tasks[i];
 
                 List<BasicDirectoryFieldValue> fieldsValues = new List<BasicDirectoryFieldValue>();
                 foreach (BasicDirectoryFieldAssociation association in fieldsAssociations)
@@ -280,20 +261,12 @@ namespace MSProjectCore
 
         public void LoadObjectDirectoryFields(BasicProject[] allProjects, IBasicFieldAssociation[] fieldsAssociations)
         {
+            List<Task> tasks = GetTasks();
             for (int i = 0; i < allProjects.Length; i++)
             {
                 BasicProject project = allProjects[i];
 
-                Task task;
-                if (app.ActiveProject.DisplayProjectSummaryTask)
-                {
-                    if (i == 0)
-                        task = app.ActiveProject.ProjectSummaryTask;
-                    else
-                        task = app.ActiveProject.Tasks[i];
-                }
-                else
-                    task = app.ActiveProject.Tasks[i + 1];
+                Task task = tasks[i];
 
                 List<BasicDirectoryFieldValue> fieldsValues = new List<BasicDirectoryFieldValue>();
                 foreach (IBasicFieldAssociation association in fieldsAssociations)
