@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using Microsoft.Office.Interop.MSProject;
 using MSProjectCore.WebServer;
 using Xunit;
 
@@ -7,7 +9,7 @@ namespace MSProjectCore.Tests
 {
     /// <summary>
     /// What UploadManager reads from a plan without the service: links, resources, assignments,
-    /// the checks, and the positional loaders with and without the project summary task.
+    /// the checks, and the positional loaders with and without the project summary task and a blank row.
     /// </summary>
     public class UploadManagerTests
     {
@@ -44,22 +46,33 @@ namespace MSProjectCore.Tests
         }
 
         [Theory]
-        [InlineData(false, new[] { "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
-        [InlineData(true, new[] { "Склад", "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
-        public void PositionalLoadersFollowTheTaskOrderWithAndWithoutTheSummaryTask(bool summary, string[] names)
+        [InlineData(false, false, new[] { "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
+        [InlineData(true, false, new[] { "Склад", "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
+        [InlineData(false, true, new[] { "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
+        public void PositionalLoadersFollowTheTaskOrderWithAndWithoutTheSummaryTaskAndBlankRows(bool summary, bool blankRow, string[] names)
         {
-            var app = Session.Open("plan.xml");
+            string plan = Path.Combine(Session.Root, "example", "plans", "plan.xml");
+            if (blankRow)
+            {
+                string copy = Path.GetFullPath("blank-row.xml");
+                File.WriteAllText(copy, File.ReadAllText(plan).Replace("<Task><UID>1</UID>", "<Task><UID>9</UID><ID>1</ID><OutlineLevel>1</OutlineLevel></Task><Task><UID>1</UID>"));
+                plan = copy;
+            }
+            var app = new Application();
+            app.FileOpen(plan);
             app.ActiveProject.DisplayProjectSummaryTask = summary;
             var manager = new UploadManager(app);
             var projects = manager.GetTasks().Select(t => new BasicProject { Name = t.Name }).ToArray();
 
             manager.LoadProjectDates(projects);
             manager.LoadObjectDirectoryFields(projects, new IBasicFieldAssociation[] { new BasicDirectoryFieldAssociation { FieldId = "code", MSProjectFieldId = 188743731 } });
+            manager.LoadDirectoryFields(projects, new[] { new BasicDirectoryFieldAssociation { FieldId = "name", DirectoryId = "departments", MSProjectFieldId = 188743734 } });
 
             Assert.Equal(names, projects.Select(p => p.Name));
             var survey = projects.Single(p => p.Name == "Обследование");
             Assert.Equal((new DateTime(2027, 1, 11, 8, 0, 0), new DateTime(2027, 1, 15, 17, 0, 0)), (survey.StartDate, survey.EndDate));
             Assert.Equal("СКЛ-01.1", survey.ObjectDirectoryFieldsValues.Single().Value);
+            Assert.Equal("Отдел логистики", projects.Single(p => p.Name == "Реконструкция склада").DirectoryFieldsValues.Single().Value);
         }
     }
 }

@@ -78,6 +78,36 @@ namespace MSProjectCore.Tests
         }
     
         [Fact]
+        public void PollingGoesOnAfterTheServiceIsLostAndTheReconnectIsCancelled()
+        {
+            var app = Session.Open("plan.xml");
+            using (Service service = new Service())
+            {
+                ServiceManager.Current.CanceledConnect = true;
+                Ui.Run(() => ServiceManager.Current.Service, Session.SignIn(service.Address));
+
+                Ui.Run(() => new IntegrationManager().UploadProjects(app),
+                    Ui.Window("SendWizard", w =>
+                    {
+                        Ui.Click(w, "btnNext");
+                        Ui.Click(w, "btnNext");
+                        Ui.Select(w, "lvAssociations", "Смирнов Олег");
+                        Ui.Select(w, "lbResources", "Петрова Анна Викторовна");
+                        Ui.Click(w, "btnAttach");
+                        Ui.Click(w, "btnNext");
+                        Ui.Click(w, "btnNext");
+                        Ui.Click(w, "btnFinish");
+                        service.Dispose();
+                    }),
+                    Ui.Window("FormConnect", f => Ui.Click(f, "btnCancel")),
+                    Ui.Window("FormConnect", f => Ui.Click(f, "btnCancel")),
+                    Ui.Window("SendWizard", w => w.Close()));
+
+                Assert.Null(Session.Proxy);
+            }
+        }
+
+        [Fact]
         public void APlanWithoutTasksIsWarnedAboutWithoutAWizard()
         {
             Session.Connect();
