@@ -10,6 +10,13 @@ namespace MSProjectCore.Tests
 {
     public class SettingsManagerTests
     {
+        public SettingsManagerTests()
+        {
+            // The session's setup gives the tests their own working folder, where settings.json
+            // and the exported files go, whichever test class runs first.
+            _ = Session.Root;
+        }
+
         [Fact]
         public void AFieldKeepsOneColumnAndAColumnOneField()
         {
