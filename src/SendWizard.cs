@@ -335,14 +335,16 @@ namespace MSProjectCore
 
             types = service.GetProjectTypes();
 
+            cbProjectsTypes.SelectedIndexChanged -= cbProjectsTypes_SelectedIndexChanged;
             cbProjectsTypes.Items.Clear();
             foreach (BasicProjectType type in types)
             {
                 cbProjectsTypes.Items.Add(type);
 
                 cbProjectsTypes.DisplayMember = "Name";
-                // The change handler is attached after this loop, so on the first load the initial
-                // selection does not overwrite a project's type.
+                // The change handler is detached while the list is refilled and attached after
+                // this loop, so on every load the initial selection does not overwrite a
+                // project's type.
                 cbProjectsTypes.SelectedIndex = 0;
             }
 

@@ -130,8 +130,11 @@ namespace MSProjectCore.Tests
                 Ui.Window("SendWizard", w =>
                 {
                     Ui.Click(w, "btnNext");
-                    SetType(w, "Закупка стеллажей", "Этап");
                     SetType(w, "Обследование", "Программа");
+                    SetType(w, "Закупка стеллажей", "Этап");
+                    // A step back and a return to the types keep the chosen types.
+                    Ui.Click(w, "btnPrev");
+                    Ui.Click(w, "btnNext");
                     Ui.Click(w, "btnNext");
                 }),
                 Ui.Message(),
