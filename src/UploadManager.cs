@@ -100,7 +100,7 @@ namespace MSProjectCore
                 UID = task.UniqueID.ToString(),
             };
             if (app.ActiveProject.DisplayProjectSummaryTask)
-                project.ParentID = project.Name != app.ActiveProject.ProjectSummaryTask.Name ? task.OutlineParent.UniqueID.ToString() : string.Empty;
+                project.ParentID = task.UniqueID != app.ActiveProject.ProjectSummaryTask.UniqueID ? task.OutlineParent.UniqueID.ToString() : string.Empty;
             else
                 project.ParentID = task.OutlineParent.UniqueID != 0 ? task.OutlineParent.UniqueID.ToString() : string.Empty;
             project.TypeCode = defaultTypeCode;
