@@ -22,6 +22,10 @@ namespace MSProjectCore
         /// </summary>
         private BasicProject[] allProjects;
         Microsoft.Office.Interop.MSProject.Application application;
+        /// <summary>
+        /// The proxy whose GetProjectsNewCompleted the wizard is subscribed to; Dispose unsubscribes.
+        /// </summary>
+        private MSProjectExchange service;
 
         /// <summary>
         /// Names of this length or longer are cut to 254 characters; for example both a 255- and a
@@ -91,7 +95,7 @@ namespace MSProjectCore
             reb.AppendText("Названия объектов будут сокращены до первых 255 символов, "
                 + "если  они превышают данное ограничение."
                 + "Измененные названия объектов будут выделены в плане проекта MS Project желтым цветом."); 
-            var service = ServiceManager.Current.Service;
+            service = ServiceManager.Current.Service;
             if (service == null) return;
             service.GetProjectsNewAsync(null);
             // Removing before adding keeps exactly one subscription however many requests are
@@ -276,7 +280,7 @@ namespace MSProjectCore
             // matches its Name means the children are already present, so no request is sent and
             // re-expanding a loaded node never reloads it.
             if (e.Node.LastNode.Text == e.Node.LastNode.Name) return;
-            var service = ServiceManager.Current.Service;
+            service = ServiceManager.Current.Service;
             if (service == null) return;
             var p = (BasicProject)e.Node.Tag;
             service.GetProjectsNewAsync(p.UID);
@@ -899,6 +903,10 @@ namespace MSProjectCore
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && service != null)
+            {
+                service.GetProjectsNewCompleted -= service_GetProjectsNewCompleted;
             }
             base.Dispose(disposing);
         }

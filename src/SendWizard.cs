@@ -1497,6 +1497,10 @@ namespace MSProjectCore
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                tree?.Dispose();
+            }
             base.Dispose(disposing);
         }
 

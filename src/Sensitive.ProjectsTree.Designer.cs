@@ -17,6 +17,10 @@ namespace MSProjectCore
             {
                 components.Dispose();
             }
+            if (disposing && service != null)
+            {
+                service.GetProjectsNewCompleted -= service_GetProjectsNewCompleted;
+            }
             base.Dispose(disposing);
         }
 

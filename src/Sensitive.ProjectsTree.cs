@@ -50,6 +50,11 @@ namespace MSProjectCore
         private BasicProject[] allProjects;
 
         /// <summary>
+        /// Сервис, на событие которого подписано дерево
+        /// </summary>
+        private MSProjectExchange service;
+
+        /// <summary>
         /// Конструктор
         /// </summary>
         public ProjectsTree(string currentID)
@@ -59,7 +64,8 @@ namespace MSProjectCore
             CurrentID = currentID;
 
             // The tree stays inside BeginUpdate until the first response ends it (FillProjectsTree,
-            // or a failed request), and the select button stays disabled until FillProjectsTree.
+            // or a failed request) or no service is found, and the select button stays disabled
+            // until FillProjectsTree.
             LoadProjectsTree();
         }
 
@@ -75,9 +81,10 @@ namespace MSProjectCore
             twAllProjects.BeginUpdate();
             {
                 // получаем сервис
-                MSProjectExchange service = ServiceManager.Current.Service;
+                service = ServiceManager.Current.Service;
                 if (service == null)
                 {
+                    twAllProjects.EndUpdate();
                     return;
                 }
 
@@ -255,7 +262,7 @@ namespace MSProjectCore
             }
 
             ParentID = ((BasicProject)twAllProjects.SelectedNode.Tag).UID;
-            ParentName = twAllProjects.SelectedNode.Name;
+            ParentName = ((BasicProject)twAllProjects.SelectedNode.Tag).Name;
             ParentProject = twAllProjects.SelectedNode.Tag as BasicProject;
             IsTemplate = false;
 
