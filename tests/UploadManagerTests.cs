@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Microsoft.Office.Interop.MSProject;
 using MSProjectCore.WebServer;
 using Xunit;
 
@@ -51,15 +50,14 @@ namespace MSProjectCore.Tests
         [InlineData(false, true, new[] { "Реконструкция склада", "Обследование", "Проект перепланировки", "Приемка проекта", "Закупка стеллажей" })]
         public void PositionalLoadersFollowTheTaskOrderWithAndWithoutTheSummaryTaskAndBlankRows(bool summary, bool blankRow, string[] names)
         {
-            string plan = Path.Combine(Session.Root, "example", "plans", "plan.xml");
+            string plan = "plan.xml";
             if (blankRow)
             {
-                string copy = Path.GetFullPath("blank-row.xml");
-                File.WriteAllText(copy, File.ReadAllText(plan).Replace("<Task><UID>1</UID>", "<Task><UID>9</UID><ID>1</ID><OutlineLevel>1</OutlineLevel></Task><Task><UID>1</UID>"));
-                plan = copy;
+                // Session.Open takes a full path as it is.
+                plan = Path.GetFullPath("blank-row.xml");
+                File.WriteAllText(plan, File.ReadAllText(Path.Combine(Session.Root, "example", "plans", "plan.xml")).Replace("<Task><UID>1</UID>", "<Task><UID>9</UID><ID>1</ID><OutlineLevel>1</OutlineLevel></Task><Task><UID>1</UID>"));
             }
-            var app = new Application();
-            app.FileOpen(plan);
+            var app = Session.Open(plan);
             app.ActiveProject.DisplayProjectSummaryTask = summary;
             var manager = new UploadManager(app);
             var projects = manager.GetTasks().Select(t => new BasicProject { Name = t.Name }).ToArray();
