@@ -39,35 +39,34 @@ namespace MSProjectCore
 		private void WriteDependencies(Application app)
 		{
 			IgnoreDependeciesErrors = false;
-			var value = Type.Missing;
 			foreach (var basicProjectDependency in slDependencies)
 			{
-				var task = FindTaskBySLID(app, basicProjectDependency.Project1ID);
-				var task2 = FindTaskBySLID(app, basicProjectDependency.Project2ID);
+				var predecessor = FindTaskBySLID(app, basicProjectDependency.Project1ID);
+				var successor = FindTaskBySLID(app, basicProjectDependency.Project2ID);
 
 				// The service lag is divided by 600,000,000 to get the lag passed to the link; for
 				// example, 36,000,000,000 becomes 60.
 				int lag = (int)(basicProjectDependency.Lag / 600000000L);
 
-				if (task != null && task2 != null)
+				if (predecessor != null && successor != null)
 				{
 					try
 					{
 						switch (basicProjectDependency.DependencyType)
 						{
 							case 1:
-								// Each link is added to task2 with task as its predecessor;
+								// Each link is added to the successor, from the predecessor;
 								// dependency types other than 1 to 4 add no link.
-								task2.TaskDependencies.Add(task, PjTaskLinkType.pjStartToStart, lag);
+								successor.TaskDependencies.Add(predecessor, PjTaskLinkType.pjStartToStart, lag);
 								break;
 							case 2:
-								task2.TaskDependencies.Add(task, PjTaskLinkType.pjFinishToFinish, lag);
+								successor.TaskDependencies.Add(predecessor, PjTaskLinkType.pjFinishToFinish, lag);
 								break;
 							case 4:
-								task2.TaskDependencies.Add(task, PjTaskLinkType.pjStartToFinish, lag);
+								successor.TaskDependencies.Add(predecessor, PjTaskLinkType.pjStartToFinish, lag);
 								break;
 							case 3:
-								task2.TaskDependencies.Add(task, PjTaskLinkType.pjFinishToStart, lag);
+								successor.TaskDependencies.Add(predecessor, PjTaskLinkType.pjFinishToStart, lag);
 								break;
 						}
 					}
@@ -78,7 +77,7 @@ namespace MSProjectCore
 							var dialogResult = MessageBox.Show(
 								string.Format(
 									"MS Project не позволяет создать зависимость\n между проектами \n{0} и {1}.\n Продолжить без создания зависимости?",
-									task.Name, task2.Name),
+									predecessor.Name, successor.Name),
 								$"{IntegrationManager.Version} Ошибка при создании зависимости", MessageBoxButtons.YesNo,
 								MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 							// The question is asked once per run: after the first failure,
@@ -112,16 +111,15 @@ namespace MSProjectCore
 		/// </summary>
 		private void Rollback(Application app, IEnumerable<Task> writtenTasks)
 		{
-			var p = new TaskEqualityComparer();
+			var comparer = new TaskEqualityComparer();
 			// A copy is walked from the end, so deleting a tree touches no task still to be visited.
-			foreach (Task item in
-				((Tasks)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks).Cast<Task>().Reverse().ToList())
+			foreach (Task item in app.ActiveProject.Tasks.Cast<Task>().Reverse().ToList())
 			{
 				if (item != null)
 				{
 					// Tasks are compared with TaskEqualityComparer because the COM objects from
 					// the Tasks collection are not the same references as the stored ones.
-					if (item.OutlineLevel == 1 && writtenTasks.Contains(item, p))
+					if (item.OutlineLevel == 1 && writtenTasks.Contains(item, comparer))
 					{
 						item.Delete();
 					}
@@ -135,7 +133,7 @@ namespace MSProjectCore
 		/// </summary>
 		public void DownloadProjects(Application app, string rootID, bool withResources, BasicDirectoryFieldAssociation[] projectsFieldsAssociations, BasicDirectoryFieldAssociation[] directoriesFieldsAssociations)
 		{
-			object value = Type.Missing;
+			object missing = Type.Missing;
 			WrittenTasks = new Dictionary<string, Task>();
 			var instance = ServiceManager.Current.Service;
 			// With no service connection nothing is written.
@@ -162,15 +160,15 @@ namespace MSProjectCore
 					(from slpa in slProjectsAssignments
 					 group slpa by slpa.BasicProjectID).ToDictionary(g => g.Key, g => g.ToArray());
 			}
-			var tasks = slProjects.Where((BasicProject p) => p.ParentID == null).ToList();
-			foreach (var item2 in tasks)
+			var rootProjects = slProjects.Where(p => p.ParentID == null).ToList();
+			foreach (var rootProject in rootProjects)
 			{
 				try
 				{
-					var task = (Task)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks.Add(item2.Name, value);
-					WrittenTasks.Add(item2.UID, task);
+					var task = app.ActiveProject.Tasks.Add(rootProject.Name, missing);
+					WrittenTasks.Add(rootProject.UID, task);
 					task.OutlineLevel = 1;
-					WriteTree(item2, task, app, withResources, projectsFieldsAssociations, directoriesFieldsAssociations);
+					WriteTree(rootProject, task, app, withResources, projectsFieldsAssociations, directoriesFieldsAssociations);
 				}
 				catch (FieldValueExportException ex)
 				{
@@ -180,7 +178,7 @@ namespace MSProjectCore
 				}
 				catch (Exception)
 				{
-					MessageBox.Show($"Ошибка при валидации имени проекта {item2.Name}", $"{IntegrationManager.Version} Ошибка загрузки");
+					MessageBox.Show($"Ошибка при валидации имени проекта {rootProject.Name}", $"{IntegrationManager.Version} Ошибка загрузки");
 				}
 			}
 			WriteDependencies(app);
@@ -192,7 +190,7 @@ namespace MSProjectCore
 		[HandleProcessCorruptedStateExceptions]
 		private void WriteTree(BasicProject project, Task task, Application app, bool withResources, IBasicFieldAssociation[] projectsFieldsAssociations, IBasicFieldAssociation[] directoriesFieldsAssociations)
 		{
-			var value = Type.Missing;
+			var missing = Type.Missing;
 			try
 			{
 				// An empty calendar id clears the task calendar; a name that the project does not
@@ -315,14 +313,14 @@ namespace MSProjectCore
 
 			if (slProjectsByParentDictionary.ContainsKey(project.UID))
 			{
-				foreach (var item3 in slProjectsByParentDictionary[project.UID])
+				foreach (var childProject in slProjectsByParentDictionary[project.UID])
 				{
 					// Children are added under the task's outline, and their UIDs are registered
 					// before recursing so that dependencies can find every level.
-					var task2 = (Task)task.OutlineChildren.Add(item3.Name, value);
-					WrittenTasks.Add(item3.UID, task2);
-					task2.OutlineLevel = (short)(task.OutlineLevel + 1);
-					WriteTree(item3, task2, app, withResources, projectsFieldsAssociations, directoriesFieldsAssociations);
+					var childTask = task.OutlineChildren.Add(childProject.Name, missing);
+					WrittenTasks.Add(childProject.UID, childTask);
+					childTask.OutlineLevel = (short)(task.OutlineLevel + 1);
+					WriteTree(childProject, childTask, app, withResources, projectsFieldsAssociations, directoriesFieldsAssociations);
 				}
 			}
 		}
@@ -376,9 +374,9 @@ namespace MSProjectCore
 
 		private static bool HasCalendar(Application app, string calendarName)
 		{
-			foreach (object baseCalendar in ((_IProjectDoc)((_MSProject)app).ActiveProject).BaseCalendars)
+			foreach (Calendar baseCalendar in app.ActiveProject.BaseCalendars)
 			{
-				if (((Calendar)baseCalendar).Name == calendarName)
+				if (baseCalendar.Name == calendarName)
 				{
 					return true;
 				}
@@ -415,13 +413,13 @@ namespace MSProjectCore
 			int duration = (int)task.Duration;
 			if (slProjectsAssignmentsDictionary.ContainsKey(project.UID))
 			{
-				foreach (var item2 in slProjectsAssignmentsDictionary[project.UID])
+				foreach (var assignment in slProjectsAssignmentsDictionary[project.UID])
 				{
-					Resource resource = FindMSPResource(app, item2.BasicPersonID);
+					Resource resource = FindMSPResource(app, assignment.BasicPersonID);
 					if (resource != null)
 						try
 						{
-							task.Assignments.Add(task.ID, resource.ID, item2.Units / 100d);
+							task.Assignments.Add(task.ID, resource.ID, assignment.Units / 100d);
 						}
 						catch (Exception)
 						{
@@ -515,7 +513,7 @@ namespace MSProjectCore
 			bool hasChilds = false;
 			bool isLess = true;
 			bool isMore = true;
-			var value = Type.Missing;
+			var missing = Type.Missing;
 			var ps = project.StartDate;
 			var pe = project.EndDate;
 			foreach (var p in slProjects)
@@ -534,17 +532,17 @@ namespace MSProjectCore
 			}
 			if (hasChilds & isLess)
 			{
-				var task1 = (Task)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks.Add("Утвержденный Cтарт", value);
-				task1.OutlineLevel = (short)(level + 1);
-				task1.Start = ((_MSProject)app).DateFormat(ps, value);
-				task1.Duration = 0;
+				var startMilestone = app.ActiveProject.Tasks.Add("Утвержденный Cтарт", missing);
+				startMilestone.OutlineLevel = (short)(level + 1);
+				startMilestone.Start = app.DateFormat(ps, missing);
+				startMilestone.Duration = 0;
 			}
 			if (hasChilds & isMore && project.EndDate != DateTime.MinValue)
 			{
-				var task = (Task)((_IProjectDoc)((_MSProject)app).ActiveProject).Tasks.Add("Утвержденный Финиш", value);
-				task.OutlineLevel = (short)(level + 1);
-				task.Finish = ((_MSProject)app).DateFormat(pe, value);
-				task.Duration = 0;
+				var finishMilestone = app.ActiveProject.Tasks.Add("Утвержденный Финиш", missing);
+				finishMilestone.OutlineLevel = (short)(level + 1);
+				finishMilestone.Finish = app.DateFormat(pe, missing);
+				finishMilestone.Duration = 0;
 			}
 		}
 

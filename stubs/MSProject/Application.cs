@@ -6,17 +6,10 @@ using System.Windows.Forms;
 
 namespace Microsoft.Office.Interop.MSProject
 {
-    public interface _MSProject
-    {
-        Project ActiveProject { get; }
-
-        string DateFormat(object Date, object Format);
-    }
-
     /// <summary>
     /// The application with its active plan; there is none until a plan file is opened.
     /// </summary>
-    public class Application : _MSProject
+    public class Application
     {
         public Project ActiveProject { get; private set; }
 

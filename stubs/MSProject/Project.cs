@@ -7,18 +7,11 @@ using System.Linq;
 
 namespace Microsoft.Office.Interop.MSProject
 {
-    public interface _IProjectDoc
-    {
-        Tasks Tasks { get; }
-
-        IEnumerable BaseCalendars { get; }
-    }
-
     /// <summary>
     /// An in-memory plan: tasks in plan order (their outline levels give the tree), resources,
     /// links, assignments, base calendars and the table of columns the plan shows.
     /// </summary>
-    public class Project : _IProjectDoc
+    public class Project
     {
         internal readonly List<Task> TaskList = new List<Task>();
         internal readonly List<TaskDependency> Links = new List<TaskDependency>();
