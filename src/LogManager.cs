@@ -12,12 +12,12 @@ namespace MSProjectCore
         /// </summary>
         private static LogForm Form {
             get {
-                if (LogManager.form == null)
+                if (form == null)
                 {
-                    LogManager.form = new LogForm();
-                    LogManager.form.Show();
+                    form = new LogForm();
+                    form.Show();
                 }
-                return LogManager.form;
+                return form;
             }
         }
 
@@ -26,7 +26,7 @@ namespace MSProjectCore
             if (!UseLog) {
                 return;
             }
-            LogManager.write(message, title);
+            write(message, title);
         }
 
         public static void WriteBegin(string message, string title)
@@ -34,8 +34,8 @@ namespace MSProjectCore
             if (!UseLog) {
                 return;
             }
-            LogManager.write(">>> " + message, title);
-            LogManager.tab++;
+            write(">>> " + message, title);
+            tab++;
         }
 
         public static void WriteEnd(string message, string title)
@@ -45,27 +45,20 @@ namespace MSProjectCore
             }
             // Decremented before writing so the end marker lines up with its begin marker; an
             // unmatched end drives the indent negative, which then writes no spaces.
-            LogManager.tab--;
-            LogManager.write("<<< " + message, title);
+            tab--;
+            write("<<< " + message, title);
         }
 
         private static void write(string message, string title)
         {
             string text = string.Empty;
-            for (int i = 0; i < LogManager.tab; i++)
+            for (int i = 0; i < tab; i++)
             {
                 text += " ";
             }
             // Each entry starts with two line breaks, so entries are separated by a blank line;
             // the indent is one space per open begin marker.
-            LogManager.Form.textBox1.Text += string.Format("{0}{0}{1} [{2}] {3} {4}", new object[]
-            {
-                System.Environment.NewLine,
-                text,
-                System.DateTime.Now,
-                message,
-                title
-            });
+            Form.textBox1.Text += string.Format("{0}{0}{1} [{2}] {3} {4}", System.Environment.NewLine, text, System.DateTime.Now, message, title);
         }
     }
 }
