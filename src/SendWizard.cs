@@ -134,9 +134,9 @@ namespace MSProjectCore
                 allProjectDependencies = manager.GetProjectsDependencies();
                 // UIDs of projects that are the second end of a dependency; their start comes from
                 // the link.
-                var targetSips = allProjectDependencies.Select(d => d.Project2ID).ToHashSet();
+                var dependencyTargets = allProjectDependencies.Select(d => d.Project2ID).ToHashSet();
                 // Every ParentID in use, meaning the set of projects that have children.
-                var all = allProjects.Select(d => d.ParentID).ToHashSet();
+                var parentIds = allProjects.Select(d => d.ParentID).ToHashSet();
 
                 LogManager.Write("UploadManager.GetAllProjectsMembers()", "SendWizard.StartMaster()");
 
@@ -150,8 +150,8 @@ namespace MSProjectCore
                     // is not the target of a dependency and is not a parent of another project.
                     // The UID must parse as an int because tasks are keyed by UniqueID.
                     if (bProject.ConstraintStartDate == DateTime.MinValue
-                        && !targetSips.Contains(bProject.UID)
-                        && !all.Contains(bProject.UID)
+                        && !dependencyTargets.Contains(bProject.UID)
+                        && !parentIds.Contains(bProject.UID)
                         && int.TryParse(bProject.UID, out int uid)
                         && allTasks.TryGetValue(uid, out Task task))
                     {
