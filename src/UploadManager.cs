@@ -56,7 +56,7 @@ namespace MSProjectCore
 
                 // Reads the timescale three times over. Later passes overwrite the same day keys,
                 // so the repeats only give failed COM reads another chance.
-                for (int _tmp = 0; _tmp < 3; _tmp++)
+                for (int attempt = 0; attempt < 3; attempt++)
                 {
                     for (int i = 1; i <= workTimeArray.Count; i++)
                     {
@@ -378,7 +378,7 @@ namespace MSProjectCore
         public void CheckProjectApplication(out string[] materials, out string[] priority, out string[] contrains)
         {
             List<string> materialIssues = new List<string>();
-            List<string> badReasons = new List<string>();
+            List<string> priorityIssues = new List<string>();
             List<string> contraints = new List<string>();
 
             foreach (Task task in GetTasks())
@@ -389,14 +389,14 @@ namespace MSProjectCore
                     select $"В проекте \"{task.Name}\" ресурс \"{res.Name}\" имеет тип \"Материал\" ");
 
                 if (Convert.ToInt16(task.Priority) > 5)
-                    badReasons.Add(task.Name);
+                    priorityIssues.Add(task.Name);
 
                 if (task.ConstraintDate as string != "NA")
                     contraints.Add(task.Name);
             }
 
             materials = materialIssues.ToArray();
-            priority = badReasons.ToArray();
+            priority = priorityIssues.ToArray();
             contrains = contraints.ToArray();
         }
 
