@@ -121,10 +121,10 @@ namespace MSProjectCore
             // Guid.Empty is also the id of the "show all" item in the types combo, so this is the
             // unfiltered list. allProjectsRequisites keeps it for name lookups, while
             // projectsRequisites is replaced whenever the filter changes.
-            allProjectsRequisites = allProjectsRequisites = projectsRequisites = service.GetSystemDirectoryFieldsByDirectoryTemplate(Guid.Empty.ToString()).ToList();
+            allProjectsRequisites = projectsRequisites = service.GetSystemDirectoryFieldsByDirectoryTemplate(Guid.Empty.ToString()).ToList();
             // Same split for reference-book fields: allDirectoriesRequisites stays complete,
             // directoriesRequisites follows cbDirectories.
-            allDirectoriesRequisites = allDirectoriesRequisites = directoriesRequisites = service.GetDirectoryFieldsByDirectoryTemplate(Guid.Empty.ToString()).ToList();
+            allDirectoriesRequisites = directoriesRequisites = service.GetDirectoryFieldsByDirectoryTemplate(Guid.Empty.ToString()).ToList();
 
             // Saved mappings that point to a server field or a plan column that no longer exists
             // are pruned before they are read below, so the mapping lists never show them.
