@@ -37,12 +37,12 @@ namespace MSProjectCore
             object optional = System.Reflection.Missing.Value;
 
             // With no service there is nothing to import, so the method returns silently.
-            var ms = ServiceManager.Current.Service;
-            if (ms == null)
+            var service = ServiceManager.Current.Service;
+            if (service == null)
                 return;
 
             // A user whose resource already exists is updated, not added again.
-            foreach (var user in ms.GetUsers())
+            foreach (var user in service.GetUsers())
             {
                 // Tabs are stripped once, so the name looked up is the name added.
                 name = string.Format("{0} {1}", user.LastName, user.FirstName).Replace("\t", string.Empty);

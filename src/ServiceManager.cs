@@ -46,7 +46,7 @@ namespace MSProjectCore
                 if (service == null)
                 {
                     if (!CanceledConnect)
-                        System.Windows.Forms.MessageBox.Show("Ошибка при подключении: сервис не загружен");
+                        MessageBox.Show("Ошибка при подключении: сервис не загружен");
                     return false;                    
                 }
             }

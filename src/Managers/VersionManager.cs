@@ -36,8 +36,8 @@ namespace MSProjectCore.Managers
         {
             // Fills {0}, so it carries its own leading space and is empty when no version is
             // known.
-            var systemGroupName = systemVersion != null ? $" ({systemVersion})" : String.Empty;
-            MessageBox.Show(string.Format(OldSystemVersionMessage, systemGroupName, RequiredSystemVersion), $"{IntegrationManager.Version} Ошибка совместимости", MessageBoxButtons.OK);
+            var systemVersionText = systemVersion != null ? $" ({systemVersion})" : String.Empty;
+            MessageBox.Show(string.Format(OldSystemVersionMessage, systemVersionText, RequiredSystemVersion), $"{IntegrationManager.Version} Ошибка совместимости", MessageBoxButtons.OK);
         }
 
 
