@@ -318,13 +318,13 @@ namespace MSProjectCore
         private byte ConvertToSLDependencyType(PjTaskLinkType pjTaskLinkType)
         {
             // MS Project link types FF=0, FS=1, SF=2, SS=3 become the service codes 2, 3, 4 and 1.
-            switch (Convert.ToByte(pjTaskLinkType))
+            switch (pjTaskLinkType)
             {
-                case 0:
+                case PjTaskLinkType.pjFinishToFinish:
                     return 2;
-                case 1:
+                case PjTaskLinkType.pjFinishToStart:
                     return 3;
-                case 2:
+                case PjTaskLinkType.pjStartToFinish:
                     return 4;
                 default:
                     return 1;
